@@ -600,7 +600,7 @@ namespace 钢筋检测分析软件
                         tmpPoint.PointNum = j.ToString();
                         tmpPoint.Thick = (int)PointContent[j];
                         tmpPoint.Position = (int)PointPostion[j];
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThickY);
                         tmp_dataGrid.PointListY.Add(tmpPoint);
                     }
                     PublicData.listDataGrid.Add(tmp_dataGrid);
@@ -971,7 +971,7 @@ namespace 钢筋检测分析软件
                                 tmpPoint.PointNum = mm.ToString();
                                 tmpPoint.Thick = (int)PointContent[mm];
                                 tmpPoint.Position = (int)PointPostion[mm];
-                                tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataImage.Type, tmpPoint.Thick - (int)tmp_dataImage.SetThick);
+                                tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataImage.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataImage.Area_Id + 2)) == 0 ? tmp_dataImage.SetThick : tmp_dataImage.SetThickY));
                                 tmpPointRow.PointList.Add(tmpPoint);
                             }
                             // The 0xC5 0xC5 row trailer is optional and is stepped over only when
@@ -1366,7 +1366,7 @@ namespace 钢筋检测分析软件
                                     tmpPoint.PointNum = (mm - tmp_dataGrid.PointsCnt).ToString();
                                     tmpPoint.Thick = (int)PointContent[mm];
                                     tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThickY);
                                     tmp_dataGrid.PointListY.Add(tmpPoint);
                                 }
                                 PublicData.listDataGridC.Add(tmp_dataGrid);
@@ -1555,7 +1555,7 @@ namespace 钢筋检测分析软件
                                         tmpPoint.PointNum = jj.ToString();
                                         tmpPoint.Thick = (int)PointContent[jj];
                                         tmpPoint.Position = (int)PointPostion[jj];
-                                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
+                                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataGrid.Area_Id + 2)) == 0 ? tmp_dataGrid.SetThick : tmp_dataGrid.SetThickY));
                                         tmpPointRow.PointList.Add(tmpPoint);
                                     }
                                     // Rows numbered below Area_Id + 2 give a quotient of 0 and

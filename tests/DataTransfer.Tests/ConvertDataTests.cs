@@ -97,13 +97,14 @@ public class ConvertDataTests
     [Fact]
     public void GridRecordReadsItsYSettingsAndTheYBlockAfterTheXBlock()
     {
-        DataTransfer.ConvertData(new Frame().Record(0xA3, 4, slot3: 800, thickY: 31, word: 2).W(38, 22, 100, 200, 31, 300));
+        // Y points are judged against SetThickY 20: 22 passes there, though not against SetThick 30.
+        DataTransfer.ConvertData(new Frame().Record(0xA3, 4, slot3: 800, thickY: 20, word: 2).W(38, 22, 100, 200, 22, 300));
 
         DataGrid record = Assert.Single(PublicData.listDataGrid);
-        Assert.Equal(new object[] { "网格扫描", 800, 10, 31, 2 },
+        Assert.Equal(new object[] { "网格扫描", 800, 10, 20, 2 },
             new object[] { record.ScanType, record.FinalPositionY, record.SetDiamY, record.SetThickY, record.PointsCntY });
         Assert.Equal(new[] { "0 38 100 True", "1 22 200 False" }, Points(record.PointList));
-        Assert.Equal(new[] { "0 31 300 True" }, Points(record.PointListY));
+        Assert.Equal(new[] { "0 22 300 True" }, Points(record.PointListY));
     }
 
     [Fact]
@@ -124,22 +125,22 @@ public class ConvertDataTests
     public void ImageRowsGoToXBelowAreaIdPlusTwoAndToYFromThere()
     {
         // Area_Id 1: rows 0 to 2 are X rows. Row 2 has the optional 0xC5 0xC5 trailer; the
-        // frame trailer, which is no row marker, ends the rows.
-        Frame frame = new Frame().Record(0xA6, 0, slot3: 800, thickY: 31, area: 1)
+        // frame trailer, which is no row marker, ends the rows. Y rows are judged against SetThickY.
+        Frame frame = new Frame().Record(0xA6, 0, slot3: 800, thickY: 20, area: 1)
             .B(0xB1, 0xB1).W(2, 500, 2, 38, 22, 100, 200).B(0xC5, 0xC5)
-            .B(0xB1, 0xB1).W(3, 600, 1, 31, 150)
+            .B(0xB1, 0xB1).W(3, 600, 1, 22, 150)
             .B(0x99, 0xAA);
 
         DataTransfer.ConvertData(frame);
 
         DataImage record = Assert.Single(PublicData.listDataImage);
-        Assert.Equal(new object[] { "图像扫描", 1, 6, 800, 31 },
+        Assert.Equal(new object[] { "图像扫描", 1, 6, 800, 20 },
             new object[] { record.ScanType, record.Area_Id, record.RowsCnt, record.FinalPositionY, record.SetThickY });
         PointsRowImage x = Assert.Single(record.PointsRowList);
         Assert.Equal(new[] { 2, 500, 2 }, new[] { x.RowNum, x.RowfinalPos, x.RowPointsCnt });
         Assert.Equal(new[] { "0 38 100 True", "1 22 200 False" }, Points(x.PointList));
         PointsRowImage y = Assert.Single(record.PointsRowListY);
-        Assert.Equal(new[] { "0 31 150 True" }, Points(y.PointList));
+        Assert.Equal(new[] { "0 22 150 True" }, Points(y.PointList));
     }
 
     [Fact]
@@ -169,35 +170,37 @@ public class ConvertDataTests
     [Fact]
     public void PackageGridIsSplitIntoXAndYAtTheFirstZeroPair()
     {
-        // Content, position pairs: index 0 is left out, index 2 is the separator.
+        // Content, position pairs: index 0 is left out, index 2 is the separator. Y points are
+        // judged against SetThickY 20.
         Frame frame = new Frame().Package(1)
-            .Entry(10, 3).B(0, 0, 30, 31).W(900, 800).W(99, 99, 38, 100, 0, 0, 31, 300, 22, 400);
+            .Entry(10, 3).B(0, 0, 30, 20).W(900, 800).W(99, 99, 38, 100, 0, 0, 22, 300, 38, 400);
 
         DataTransfer.ConvertData(frame);
 
         DataGridC record = Assert.Single(PublicData.listDataGridC);
-        Assert.Equal(new object[] { "网格扫描", 10, 31, 800, 2, 3 },
+        Assert.Equal(new object[] { "网格扫描", 10, 20, 800, 2, 3 },
             new object[] { record.ScanType, record.SetDiamY, record.SetThickY, record.FinalPositionY, record.PointsCnt, record.PointsCntY });
         Assert.Equal(new[] { "1 38 100 True" }, Points(record.PointList));
-        Assert.Equal(new[] { "1 31 300 True", "2 22 400 False" }, Points(record.PointListY));
+        Assert.Equal(new[] { "1 22 300 True", "2 38 400 False" }, Points(record.PointListY));
     }
 
     [Fact]
     public void PackagePlaneRowsAreReadByWordCountAndSplitAtAreaIdPlusTwo()
     {
         // Area byte 2 (Area_Id 0): rows 0 and 1 are X rows. 11 words: the two header words and
-        // three one-point rows of a count and a position, content pair.
+        // three one-point rows of a count and a position, content pair. Y rows are judged against
+        // SetThickY 20.
         Frame frame = new Frame().Package(1)
-            .Entry(11, 5).B(2, 0, 30, 31).W(900, 800, 0, 450).W(1, 100, 38, 1, 200, 22, 1, 300, 31);
+            .Entry(11, 5).B(2, 0, 30, 20).W(900, 800, 0, 450).W(1, 100, 38, 1, 200, 22, 1, 300, 22);
 
         DataTransfer.ConvertData(frame);
 
         DataPlane record = Assert.Single(PublicData.listDataPlane);
-        Assert.Equal(new object[] { "平面测试", 0, 4, 31, 800 },
+        Assert.Equal(new object[] { "平面测试", 0, 4, 20, 800 },
             new object[] { record.ScanType, record.Area_Id, record.RowsCnt, record.SetThickY, record.FinalPositionY });
         Assert.Equal(new[] { "0 450 0 38 100 True", "1 450 0 22 200 False" },
             record.PointsRowList.Select(r => $"{r.RowNum} {r.RowfinalPos} {Points(r.PointList).Single()}"));
         PointsRowImage y = Assert.Single(record.PointsRowListY);
-        Assert.Equal(new[] { "2 450 0 31 300 True" }, new[] { $"{y.RowNum} {y.RowfinalPos} {Points(y.PointList).Single()}" });
+        Assert.Equal(new[] { "2 450 0 22 300 True" }, new[] { $"{y.RowNum} {y.RowfinalPos} {Points(y.PointList).Single()}" });
     }
 }
