@@ -118,13 +118,14 @@ namespace 钢筋检测分析软件
            
         }
         /// <summary>
-        /// Runs on the serial port's event thread, not the UI thread. It drains the port until a 50
-        /// ms pause passes with nothing new, so one event normally collects the whole download. A
-        /// later event starts again from an empty buffer.
+        /// Runs on the serial port's event thread, not the UI thread, so the label and DialogResult
+        /// are set through BeginInvoke. It drains the port until a 50 ms pause passes with nothing
+        /// new, so one event normally collects the whole download. A later event starts again from
+        /// an empty buffer.
         /// </summary>
         private void ReceiveData(object sender, SerialDataReceivedEventArgs e)
         {
-            labTransInfo.Text = "正在传输数据，请稍后...";
+            this.BeginInvoke(new MethodInvoker(() => labTransInfo.Text = "正在传输数据，请稍后..."));
             PublicData.listByteData.Clear();
             PublicData.listByteHex.Clear();
             // Any exception in the reading or parsing below ends in the empty catch, and
@@ -185,7 +186,7 @@ namespace 钢筋检测分析软件
                     if (PublicData.listByteData.Count < 4)
                     {
                         ShowMessage("数据错误！请重试！");
-                        this.DialogResult = DialogResult.Cancel;
+                        this.BeginInvoke(new MethodInvoker(() => this.DialogResult = DialogResult.Cancel));
                         return;
                     }
                     // A 16-byte reply whose bytes 4 to 11 sum to zero is reported as an error.
@@ -200,7 +201,7 @@ namespace 钢筋检测分析软件
                         if (ntmp == 0)
                         {
                             ShowMessage("数据错误！请重试！");
-                            this.DialogResult = DialogResult.Cancel;
+                            this.BeginInvoke(new MethodInvoker(() => this.DialogResult = DialogResult.Cancel));
                             return;
                         }
                     }
@@ -210,7 +211,7 @@ namespace 钢筋检测分析软件
                 // with first.
                 PublicData.listByteData.Clear();
                 serial.Close();
-                this.DialogResult = DialogResult.OK;
+                this.BeginInvoke(new MethodInvoker(() => this.DialogResult = DialogResult.OK));
             }
             catch (Exception ex)
             { 

@@ -152,10 +152,17 @@ public class DialogTests : IDisposable
     public void TransferParsesTheRecordsIntoPublicDataAndEndsWithOK()
     {
         Process scanner = StartScanner(new Frame().Record(0xA1, 4).W(38, 22, 100, 200).B(0x99, 0xAA));
+        // The reply is handled on the dialog's own thread, not on the serial port's.
+        List<int> threads = new List<int>();
+        Control label = dialog.Controls.Find("labTransInfo", true).Single();
+        label.TextChanged += (sender, e) => threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
+        dialog.FormClosing += (sender, e) => threads.Add(System.Threading.Thread.CurrentThread.ManagedThreadId);
 
         DialogResult result = Show(form => form.AcceptButton.PerformClick());
 
         Assert.Equal(DialogResult.OK, result);
+        Assert.Equal("正在传输数据，请稍后...", label.Text);
+        Assert.Equal(new[] { System.Threading.Thread.CurrentThread.ManagedThreadId }, threads.Distinct());
         Assert.Equal(new[] { 38, 22 }, Assert.Single(PublicData.listDataNormal).PointList.Select(p => p.Thick));
         Assert.False(dialog.serial.IsOpen);
         NextLine(scanner);
