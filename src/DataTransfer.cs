@@ -35,7 +35,7 @@ namespace 钢筋检测分析软件
                     MessageBox.Show("没有发现仪器，请检查数据线连接！", "错误！", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.Close();
                 }
-                else
+                else if (this.DialogResult != DialogResult.Cancel)
                 {
                     this.Text = "仪器已经连接";
                     // If opening fails, SetSerialInfo only shows the error. The Write below then
@@ -1338,12 +1338,14 @@ namespace 钢筋检测分析软件
                                 // a pair is found, PointsCnt drops to that index, so the loop
                                 // condition fails on the next step and later zero pairs are not
                                 // looked at. For dataNum 20 (10 pairs) with the zero pair at index
-                                // 4, PointsCnt becomes 4 and PointsCntY becomes 6.
-                                for (int mm = 1; mm < tmp_dataGrid.PointsCnt / 2; mm++)
+                                // 4, PointsCnt becomes 4 and PointsCntY becomes 6. Without a zero
+                                // pair, PointsCnt becomes 10 and all points are X points.
+                                tmp_dataGrid.PointsCnt = tmp_dataGrid.PointsCnt / 2;
+                                for (int mm = 1; mm < tmp_dataGrid.PointsCnt; mm++)
                                 {
                                     if (PointContent[mm] == 0 && PointPostion[mm] == 0)
                                     {
-                                        tmp_dataGrid.PointsCntY = tmp_dataGrid.PointsCnt / 2 - mm;
+                                        tmp_dataGrid.PointsCntY = tmp_dataGrid.PointsCnt - mm;
                                         tmp_dataGrid.PointsCnt = mm;
                                     }
                                 }
@@ -1661,8 +1663,8 @@ namespace 钢筋检测分析软件
                 }
             }
             // With one match, that port is used directly. With several, the user picks one, and
-            // cancelling closes the port and the form. With none, serialPortName stays null, which
-            // Load reports.
+            // cancelling closes the port and the form, so Load sends nothing. With none,
+            // serialPortName stays null, which Load reports.
             if (serialPortList.Count > 1)
             {
                 SelectSerialPort tmpSelect = new SelectSerialPort();
@@ -1675,6 +1677,7 @@ namespace 钢筋检测分析软件
                 else
                 {
                     serial.Close();
+                    this.DialogResult = DialogResult.Cancel;
                     this.Close();
                 }
             }
