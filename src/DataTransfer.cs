@@ -1184,62 +1184,62 @@ namespace 钢筋检测分析软件
                             }
                             else if (type == 0x02) //单线测试
                             {
-                                DataLine tmp_dataDiam = new DataLine();
-                                tmp_dataDiam.PointList = new List<PointInfo>();
-                                tmp_dataDiam.PointsCnt = dataNum;
-                                tmp_dataDiam.ScanType = "单线测试";
+                                DataLine tmp_dataLine = new DataLine();
+                                tmp_dataLine.PointList = new List<PointInfo>();
+                                tmp_dataLine.PointsCnt = dataNum;
+                                tmp_dataLine.ScanType = "单线测试";
                                 type = bytes[k];
                                 k += 1;
                                 if (type == 0)
                                 {
-                                    tmp_dataDiam.Type = "板";
+                                    tmp_dataLine.Type = "板";
                                 }
                                 else if (type == 1)
                                 {
-                                    tmp_dataDiam.Type = "梁";
+                                    tmp_dataLine.Type = "梁";
                                 }
                                 else
                                 {
-                                    tmp_dataDiam.Type = "柱";
+                                    tmp_dataLine.Type = "柱";
                                 }
-                                tmp_dataDiam.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
+                                tmp_dataLine.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
                                 String name = System.Text.Encoding.UTF8.GetString(bytes, k, 4);
                                 k += 4;
                                 UInt16[] aDiam = { 6, 8, 10, 12, 14, 16, 18, 20, 22, 25, 28, 32, 36, 40, 50 };
                                 UInt16 setDiamIndex = bytes[k];
                                 k += 1;
-                                tmp_dataDiam.SetDiam = aDiam[setDiamIndex];
+                                tmp_dataLine.SetDiam = aDiam[setDiamIndex];
                                 setDiamIndex = bytes[k];
                                 k += 1;
                                 UInt16 time = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataDiam.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
+                                tmp_dataLine.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
                                 k += 4;
                                 UInt16 nametemp = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataDiam.Name = name.Substring(0, 4) + nametemp.ToString("0000");
+                                tmp_dataLine.Name = name.Substring(0, 4) + nametemp.ToString("0000");
                                 UInt16 type1 = bytes[k];
                                 k += 1;
                                 UInt16 type2 = bytes[k];
                                 k += 1;
-                                tmp_dataDiam.SetThick = bytes[k];
+                                tmp_dataLine.SetThick = bytes[k];
                                 k += 1;
                                 UInt16 b1 = bytes[k];
                                 k += 1;
-                                tmp_dataDiam.FinalPosition = BitConverter.ToUInt16(bytes, k);
+                                tmp_dataLine.FinalPosition = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
                                 int indstruction = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
                                 List<int> PointContent = new List<int>();
                                 List<int> PointPostion = new List<int>();
                                 // Line records store all contents first, then all positions.
-                                for (int mm = 0; mm < tmp_dataDiam.PointsCnt / 2; mm++)
+                                for (int mm = 0; mm < tmp_dataLine.PointsCnt / 2; mm++)
                                 {
                                     //点内容
                                     PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
-                                for (int mm = 0; mm < tmp_dataDiam.PointsCnt / 2; mm++)
+                                for (int mm = 0; mm < tmp_dataLine.PointsCnt / 2; mm++)
                                 {
                                     //点位置
                                     PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
@@ -1247,16 +1247,16 @@ namespace 钢筋检测分析软件
                                 }
 
                                 // Index 0 is read but not listed, so points are numbered from 1.
-                                for (int mm = 1; mm < tmp_dataDiam.PointsCnt / 2; mm++)
+                                for (int mm = 1; mm < tmp_dataLine.PointsCnt / 2; mm++)
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
                                     tmpPoint.Thick = (int)PointContent[mm];
                                     tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataDiam.Type, tmpPoint.Thick - (int)tmp_dataDiam.SetThick);
-                                    tmp_dataDiam.PointList.Add(tmpPoint);
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataLine.Type, tmpPoint.Thick - (int)tmp_dataLine.SetThick);
+                                    tmp_dataLine.PointList.Add(tmpPoint);
                                 }
-                                PublicData.listDataLine.Add(tmp_dataDiam);
+                                PublicData.listDataLine.Add(tmp_dataLine);
                                 i = k;
                             }
                             else if (type == 0x03) //网格
@@ -1377,49 +1377,49 @@ namespace 钢筋检测分析软件
                             }
                             else if (type == 0x04) //剖面
                             {
-                                DataProfileC tmp_dataGrid = new DataProfileC();
-                                tmp_dataGrid.PointList = new List<PointInfo>();
-                                tmp_dataGrid.PointsCnt = dataNum;
-                                tmp_dataGrid.ScanType = "剖面扫描";
+                                DataProfileC tmp_dataProfile = new DataProfileC();
+                                tmp_dataProfile.PointList = new List<PointInfo>();
+                                tmp_dataProfile.PointsCnt = dataNum;
+                                tmp_dataProfile.ScanType = "剖面扫描";
                                 type = bytes[k];
                                 k += 1;
                                 if (type == 0)
                                 {
-                                    tmp_dataGrid.Type = "板";
+                                    tmp_dataProfile.Type = "板";
                                 }
                                 else if (type == 1)
                                 {
-                                    tmp_dataGrid.Type = "梁";
+                                    tmp_dataProfile.Type = "梁";
                                 }
                                 else
                                 {
-                                    tmp_dataGrid.Type = "柱";
+                                    tmp_dataProfile.Type = "柱";
                                 }
-                                tmp_dataGrid.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
+                                tmp_dataProfile.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
                                 String name = System.Text.Encoding.UTF8.GetString(bytes, k, 4);
                                 k += 4;
                                 UInt16[] aDiam = { 6, 8, 10, 12, 14, 16, 18, 20, 22, 25, 28, 32, 36, 40, 50 };
                                 UInt16 setDiamIndex = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetDiam = aDiam[setDiamIndex];
+                                tmp_dataProfile.SetDiam = aDiam[setDiamIndex];
                                 setDiamIndex = bytes[k];
                                 k += 1;
                                 UInt16 time = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataGrid.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
+                                tmp_dataProfile.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
                                 k += 4;
                                 UInt16 nametemp = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataGrid.Name = name.Substring(0, 4) + nametemp.ToString("0000");
+                                tmp_dataProfile.Name = name.Substring(0, 4) + nametemp.ToString("0000");
                                 UInt16 type1 = bytes[k];
                                 k += 1;
                                 UInt16 type2 = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetThick = bytes[k];
+                                tmp_dataProfile.SetThick = bytes[k];
                                 k += 1;
                                 UInt16 t_b = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.FinalPosition = BitConverter.ToUInt16(bytes, k);
+                                tmp_dataProfile.FinalPosition = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
                                 int indstruction = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
@@ -1428,91 +1428,91 @@ namespace 钢筋检测分析软件
                                 List<int> PointPostion = new List<int>();
                                 // Profile records use the same content-block then position-block
                                 // layout and also leave index 0 out of the list.
-                                for (int mm = 0; mm < tmp_dataGrid.PointsCnt / 2; mm++)
+                                for (int mm = 0; mm < tmp_dataProfile.PointsCnt / 2; mm++)
                                 {
                                     //点内容
                                     PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
-                                for (int mm = 0; mm < tmp_dataGrid.PointsCnt / 2; mm++)
+                                for (int mm = 0; mm < tmp_dataProfile.PointsCnt / 2; mm++)
                                 {
                                     //点位置
                                     PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
 
-                                for (int mm = 1; mm < tmp_dataGrid.PointsCnt / 2; mm++)
+                                for (int mm = 1; mm < tmp_dataProfile.PointsCnt / 2; mm++)
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
                                     tmpPoint.Thick = (int)PointContent[mm];
                                     tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
-                                    tmp_dataGrid.PointList.Add(tmpPoint);
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataProfile.Type, tmpPoint.Thick - (int)tmp_dataProfile.SetThick);
+                                    tmp_dataProfile.PointList.Add(tmpPoint);
                                 }
-                                PublicData.listDataProfileC.Add(tmp_dataGrid);
+                                PublicData.listDataProfileC.Add(tmp_dataProfile);
                                 i = k;
                             }
                             else if (type == 0x05) //平面
                             {
-                                DataPlane tmp_dataGrid = new DataPlane();
-                                tmp_dataGrid.PointList = new List<PointInfo>();
-                                tmp_dataGrid.PointListY = new List<PointInfo>();
-                                tmp_dataGrid.PointsRowList = new List<PointsRowImage>();
-                                tmp_dataGrid.PointsRowListY = new List<PointsRowImage>();
-                                tmp_dataGrid.PointsCnt = dataNum;
-                                tmp_dataGrid.ScanType = "平面测试";
+                                DataPlane tmp_dataPlane = new DataPlane();
+                                tmp_dataPlane.PointList = new List<PointInfo>();
+                                tmp_dataPlane.PointListY = new List<PointInfo>();
+                                tmp_dataPlane.PointsRowList = new List<PointsRowImage>();
+                                tmp_dataPlane.PointsRowListY = new List<PointsRowImage>();
+                                tmp_dataPlane.PointsCnt = dataNum;
+                                tmp_dataPlane.ScanType = "平面测试";
 
                                 type = bytes[k];
                                 k += 1;
                                 if (type == 0)
                                 {
-                                    tmp_dataGrid.Type = "板";
+                                    tmp_dataPlane.Type = "板";
                                 }
                                 else if (type == 1)
                                 {
-                                    tmp_dataGrid.Type = "梁";
+                                    tmp_dataPlane.Type = "梁";
                                 }
                                 else
                                 {
-                                    tmp_dataGrid.Type = "柱";
+                                    tmp_dataPlane.Type = "柱";
                                 }
-                                tmp_dataGrid.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
+                                tmp_dataPlane.Description = "楼号:" + bytes[k++] + " 楼层:" + bytes[k++];
                                 String name = System.Text.Encoding.UTF8.GetString(bytes, k, 4);
                                 k += 4;
                                 UInt16[] aDiam = { 6, 8, 10, 12, 14, 16, 18, 20, 22, 25, 28, 32, 36, 40, 50 };
                                 UInt16 setDiamIndex = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetDiam = aDiam[setDiamIndex];
+                                tmp_dataPlane.SetDiam = aDiam[setDiamIndex];
                                 setDiamIndex = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetDiamY = aDiam[setDiamIndex];
+                                tmp_dataPlane.SetDiamY = aDiam[setDiamIndex];
                                 UInt16 time = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataGrid.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
+                                tmp_dataPlane.TestDate = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1)).AddSeconds(BitConverter.ToUInt32(bytes, k)).ToString();
                                 k += 4;
                                 UInt16 nametemp = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataGrid.Name = name.Substring(0, 4) + nametemp.ToString("0000");
+                                tmp_dataPlane.Name = name.Substring(0, 4) + nametemp.ToString("0000");
 
                                 // The stored byte is two more than Area_Id, so RowsCnt is twice
                                 // the raw byte and rows are split by dividing RowNum by the raw
                                 // byte. For a byte of 4, Area_Id is 2, RowsCnt is 8, rows 0 to 3
                                 // go to the X list and later rows go to Y. Rows here are read by
                                 // word count, not by RowsCnt.
-                                tmp_dataGrid.Area_Id = bytes[k] - 2;
+                                tmp_dataPlane.Area_Id = bytes[k] - 2;
                                 k += 1;
-                                tmp_dataGrid.RowsCnt = (tmp_dataGrid.Area_Id + 2) * 2;
+                                tmp_dataPlane.RowsCnt = (tmp_dataPlane.Area_Id + 2) * 2;
                                 UInt16 type1 = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetThick = bytes[k];
+                                tmp_dataPlane.SetThick = bytes[k];
                                 k += 1;
-                                tmp_dataGrid.SetThickY = bytes[k];
+                                tmp_dataPlane.SetThickY = bytes[k];
                                 k += 1;
 
-                                tmp_dataGrid.FinalPosition = BitConverter.ToUInt16(bytes, k);
+                                tmp_dataPlane.FinalPosition = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
-                                tmp_dataGrid.FinalPositionY = BitConverter.ToUInt16(bytes, k);
+                                tmp_dataPlane.FinalPositionY = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
                                 UInt16 indstruction = BitConverter.ToUInt16(bytes, k);
                                 k += 2;
@@ -1525,7 +1525,7 @@ namespace 钢筋检测分析软件
                                 // increments inside add one per position word and one per content
                                 // word. For dataNum 13, a 3-point row moves mm from 2 to 9, and
                                 // since 9 < 13 another row is read.
-                                for (int mm = 2; mm < tmp_dataGrid.PointsCnt; mm++)
+                                for (int mm = 2; mm < tmp_dataPlane.PointsCnt; mm++)
                                 {
                                     PointsRowImage tmpPointRow = new PointsRowImage();
                                     tmpPointRow.PointList = new List<PointInfo>();
@@ -1558,21 +1558,21 @@ namespace 钢筋检测分析软件
                                         tmpPoint.PointNum = jj.ToString();
                                         tmpPoint.Thick = (int)PointContent[jj];
                                         tmpPoint.Position = (int)PointPostion[jj];
-                                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataGrid.Area_Id + 2)) == 0 ? tmp_dataGrid.SetThick : tmp_dataGrid.SetThickY));
+                                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataPlane.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataPlane.Area_Id + 2)) == 0 ? tmp_dataPlane.SetThick : tmp_dataPlane.SetThickY));
                                         tmpPointRow.PointList.Add(tmpPoint);
                                     }
                                     // Rows numbered below Area_Id + 2 give a quotient of 0 and
                                     // belong to the X list. Every later row goes to Y.
-                                    if ((tmpPointRow.RowNum / (tmp_dataGrid.Area_Id + 2)) == 0)
+                                    if ((tmpPointRow.RowNum / (tmp_dataPlane.Area_Id + 2)) == 0)
                                     {
-                                        tmp_dataGrid.PointsRowList.Add(tmpPointRow);
+                                        tmp_dataPlane.PointsRowList.Add(tmpPointRow);
                                     }
                                     else
                                     {
-                                        tmp_dataGrid.PointsRowListY.Add(tmpPointRow);
+                                        tmp_dataPlane.PointsRowListY.Add(tmpPointRow);
                                     }
                                 }
-                                PublicData.listDataPlane.Add(tmp_dataGrid);
+                                PublicData.listDataPlane.Add(tmp_dataPlane);
                                 i = k;
                             }
                         }
