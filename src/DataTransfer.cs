@@ -364,11 +364,11 @@ namespace 钢筋检测分析软件
                     {
                         PointInfo tmpPoint = new PointInfo();
                         tmpPoint.PointNum = j.ToString();
-                        tmpPoint.Thick = (int)PointContent[j];
-                        tmpPoint.Position = (int)PointPostion[j];
+                        tmpPoint.Thick = PointContent[j];
+                        tmpPoint.Position = PointPostion[j];
                         // Each point is judged on its deviation from the set thickness: a reading
                         // of 32 with SetThick 30 is passed as +2.
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataNormal.Type, tmpPoint.Thick - (int)tmp_dataNormal.SetThick);
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataNormal.Type, tmpPoint.Thick - tmp_dataNormal.SetThick);
                         tmp_dataNormal.PointList.Add(tmpPoint);
                     }
                     PublicData.listDataNormal.Add(tmp_dataNormal);
@@ -460,7 +460,7 @@ namespace 钢筋检测分析软件
                         tmpPointJGJ.Thick2 = BitConverter.ToUInt16(bytes, k);
                         k += 2;
                         tmpPointJGJ.Thick = (tmpPointJGJ.Thick1 + tmpPointJGJ.Thick2) / 2;
-                        tmpPointJGJ.Qualified = RebarForm.IsOrNotQualified(tmp_dataJgj.Type, tmpPointJGJ.Thick - (int)tmp_dataJgj.SetThick);
+                        tmpPointJGJ.Qualified = RebarForm.IsOrNotQualified(tmp_dataJgj.Type, tmpPointJGJ.Thick - tmp_dataJgj.SetThick);
                         tmp_dataJgj.PointJGJList.Add(tmpPointJGJ);
                     }
                     // These records keep their points only in PointJGJList.
@@ -569,9 +569,9 @@ namespace 钢筋检测分析软件
                     {
                         PointInfo tmpPoint = new PointInfo();
                         tmpPoint.PointNum = j.ToString();
-                        tmpPoint.Thick = (int)PointContent[j];
-                        tmpPoint.Position = (int)PointPostion[j];
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
+                        tmpPoint.Thick = PointContent[j];
+                        tmpPoint.Position = PointPostion[j];
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - tmp_dataGrid.SetThick);
                         tmp_dataGrid.PointList.Add(tmpPoint);
                     }
                     // The lists are reused for the Y block, so they are cleared first; otherwise Y
@@ -599,9 +599,9 @@ namespace 钢筋检测分析软件
                     {
                         PointInfo tmpPoint = new PointInfo();
                         tmpPoint.PointNum = j.ToString();
-                        tmpPoint.Thick = (int)PointContent[j];
-                        tmpPoint.Position = (int)PointPostion[j];
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThickY);
+                        tmpPoint.Thick = PointContent[j];
+                        tmpPoint.Position = PointPostion[j];
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - tmp_dataGrid.SetThickY);
                         tmp_dataGrid.PointListY.Add(tmpPoint);
                     }
                     PublicData.listDataGrid.Add(tmp_dataGrid);
@@ -703,9 +703,9 @@ namespace 钢筋检测分析软件
                     {
                         PointInfo tmpPoint = new PointInfo();
                         tmpPoint.PointNum = j.ToString();
-                        tmpPoint.Thick = (int)PointContent[j];
-                        tmpPoint.Position = (int)PointPostion[j];
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataProfile.Type, tmpPoint.Thick - (int)tmp_dataProfile.SetThick);
+                        tmpPoint.Thick = PointContent[j];
+                        tmpPoint.Position = PointPostion[j];
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataProfile.Type, tmpPoint.Thick - tmp_dataProfile.SetThick);
                         tmp_dataProfile.PointList.Add(tmpPoint);
                     }
                     PublicData.listDataProfile.Add(tmp_dataProfile);
@@ -809,9 +809,9 @@ namespace 钢筋检测分析软件
                     {
                         PointInfo tmpPoint = new PointInfo();
                         tmpPoint.PointNum = j.ToString();
-                        tmpPoint.Thick = (int)PointContent[j];
-                        tmpPoint.Position = (int)PointPostion[j];
-                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataSignal.Type, tmpPoint.Thick - (int)tmp_dataSignal.SetThick);
+                        tmpPoint.Thick = PointContent[j];
+                        tmpPoint.Position = PointPostion[j];
+                        tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataSignal.Type, tmpPoint.Thick - tmp_dataSignal.SetThick);
                         tmp_dataSignal.PointList.Add(tmpPoint);
                     }
                     // The wave block follows only when the next two bytes are 0x88 0xB1. Without
@@ -970,8 +970,8 @@ namespace 钢筋检测分析软件
                             {
                                 PointInfo tmpPoint = new PointInfo();
                                 tmpPoint.PointNum = mm.ToString();
-                                tmpPoint.Thick = (int)PointContent[mm];
-                                tmpPoint.Position = (int)PointPostion[mm];
+                                tmpPoint.Thick = PointContent[mm];
+                                tmpPoint.Position = PointPostion[mm];
                                 tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataImage.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataImage.Area_Id + 2)) == 0 ? tmp_dataImage.SetThick : tmp_dataImage.SetThickY));
                                 tmpPointRow.PointList.Add(tmpPoint);
                             }
@@ -1092,7 +1092,7 @@ namespace 钢筋检测分析软件
                                 for (int mm = 0; mm < tmp_dataThick.PointsCnt; mm++)
                                 {
                                     //点内容
-                                    PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
 
@@ -1100,8 +1100,8 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataThick.Type, tmpPoint.Thick - (int)tmp_dataThick.SetThick);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataThick.Type, tmpPoint.Thick - tmp_dataThick.SetThick);
                                     tmp_dataThick.PointList.Add(tmpPoint);
                                 }
                                 PublicData.listDataThick.Add(tmp_dataThick);
@@ -1162,10 +1162,10 @@ namespace 钢筋检测分析软件
                                 for (int mm = 0; mm < tmp_dataDiam.PointsCnt / 2; mm++)
                                 {
                                     //点位置
-                                    PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointPostion.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                     //点内容
-                                    PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
 
                                 }
@@ -1174,9 +1174,9 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataDiam.Type, tmpPoint.Thick - (int)tmp_dataDiam.SetThick);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Position = PointPostion[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataDiam.Type, tmpPoint.Thick - tmp_dataDiam.SetThick);
                                     tmp_dataDiam.PointList.Add(tmpPoint);
                                 }
                                 PublicData.listDataDiam.Add(tmp_dataDiam);
@@ -1236,13 +1236,13 @@ namespace 钢筋检测分析软件
                                 for (int mm = 0; mm < tmp_dataLine.PointsCnt / 2; mm++)
                                 {
                                     //点内容
-                                    PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
                                 for (int mm = 0; mm < tmp_dataLine.PointsCnt / 2; mm++)
                                 {
                                     //点位置
-                                    PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointPostion.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
 
@@ -1251,9 +1251,9 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataLine.Type, tmpPoint.Thick - (int)tmp_dataLine.SetThick);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Position = PointPostion[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataLine.Type, tmpPoint.Thick - tmp_dataLine.SetThick);
                                     tmp_dataLine.PointList.Add(tmpPoint);
                                 }
                                 PublicData.listDataLine.Add(tmp_dataLine);
@@ -1321,13 +1321,13 @@ namespace 钢筋检测分析软件
                                     if (mm % 2 == 0)
                                     {
                                         //点内容
-                                        PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                        PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                         k += 2;
                                     }
                                     else
                                     {
                                         //点位置
-                                        PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
+                                        PointPostion.Add(BitConverter.ToUInt16(bytes, k));
                                         k += 2;
                                     }
 
@@ -1355,9 +1355,9 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThick);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Position = PointPostion[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - tmp_dataGrid.SetThick);
                                     tmp_dataGrid.PointList.Add(tmpPoint);
                                 }
                                 // Y points start one past the zero pair, so the separator itself
@@ -1367,9 +1367,9 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = (mm - tmp_dataGrid.PointsCnt).ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - (int)tmp_dataGrid.SetThickY);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Position = PointPostion[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataGrid.Type, tmpPoint.Thick - tmp_dataGrid.SetThickY);
                                     tmp_dataGrid.PointListY.Add(tmpPoint);
                                 }
                                 PublicData.listDataGridC.Add(tmp_dataGrid);
@@ -1431,13 +1431,13 @@ namespace 钢筋检测分析软件
                                 for (int mm = 0; mm < tmp_dataProfile.PointsCnt / 2; mm++)
                                 {
                                     //点内容
-                                    PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
                                 for (int mm = 0; mm < tmp_dataProfile.PointsCnt / 2; mm++)
                                 {
                                     //点位置
-                                    PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
+                                    PointPostion.Add(BitConverter.ToUInt16(bytes, k));
                                     k += 2;
                                 }
 
@@ -1445,9 +1445,9 @@ namespace 钢筋检测分析软件
                                 {
                                     PointInfo tmpPoint = new PointInfo();
                                     tmpPoint.PointNum = mm.ToString();
-                                    tmpPoint.Thick = (int)PointContent[mm];
-                                    tmpPoint.Position = (int)PointPostion[mm];
-                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataProfile.Type, tmpPoint.Thick - (int)tmp_dataProfile.SetThick);
+                                    tmpPoint.Thick = PointContent[mm];
+                                    tmpPoint.Position = PointPostion[mm];
+                                    tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataProfile.Type, tmpPoint.Thick - tmp_dataProfile.SetThick);
                                     tmp_dataProfile.PointList.Add(tmpPoint);
                                 }
                                 PublicData.listDataProfileC.Add(tmp_dataProfile);
@@ -1542,12 +1542,12 @@ namespace 钢筋检测分析软件
                                     {
                                         mm++;
                                         //点位置
-                                        PointPostion.Add((int)BitConverter.ToUInt16(bytes, k));
+                                        PointPostion.Add(BitConverter.ToUInt16(bytes, k));
                                         k += 2;
 
                                         mm++;
                                         //点内容
-                                        PointContent.Add((int)BitConverter.ToUInt16(bytes, k));
+                                        PointContent.Add(BitConverter.ToUInt16(bytes, k));
                                         k += 2;
                                     }
 
@@ -1556,8 +1556,8 @@ namespace 钢筋检测分析软件
                                     {
                                         PointInfo tmpPoint = new PointInfo();
                                         tmpPoint.PointNum = jj.ToString();
-                                        tmpPoint.Thick = (int)PointContent[jj];
-                                        tmpPoint.Position = (int)PointPostion[jj];
+                                        tmpPoint.Thick = PointContent[jj];
+                                        tmpPoint.Position = PointPostion[jj];
                                         tmpPoint.Qualified = RebarForm.IsOrNotQualified(tmp_dataPlane.Type, tmpPoint.Thick - ((tmpPointRow.RowNum / (tmp_dataPlane.Area_Id + 2)) == 0 ? tmp_dataPlane.SetThick : tmp_dataPlane.SetThickY));
                                         tmpPointRow.PointList.Add(tmpPoint);
                                     }
